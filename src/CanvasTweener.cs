@@ -1,0 +1,112 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+/// <summary>
+/// Fades to black, shows the day number or custom text, plays the new-day sound, starts the music
+/// and fades back in.
+/// </summary>
+public class CanvasTweener : MonoBehaviour
+{
+
+    public Image Blackout;
+    public Text DayText;
+
+    public float FadeInDuration = 1f;
+    public float FadeOutDuration = 1f;
+
+    public int Day = -1;
+    public bool OverrideText;
+    public string TextToOverride;
+    private bool isTweeining;
+    public TweenCallback TweenCallback;
+    // Use this for initialization
+    void Start()
+    {
+        DayText.text = "DAY " + RaportManager.Instance.Turn;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void TweenIn(TweenCallback callback)
+    {
+        // The flag clears only when TweenOut finishes. With OverrideText the chain stops at black,
+        // so TweenIn stays blocked until TweenOut is called.
+        if(isTweeining)
+        {
+            return;
+        }
+        TweenCallback = callback;
+        if (!OverrideText)
+        {
+            // Shows the coming day, e.g. Turn 3 displays "DAY 4".
+            Day = RaportManager.Instance.Turn+1;
+            DayText.text = "DAY " + Day;
+        }
+        else
+        {
+            DayText.text = TextToOverride;
+        }
+        Blackout.DOFade(1f, FadeInDuration)
+        .OnComplete(() =>
+        {
+            OfficeManagerScript.Instance.PlayNewDaySound();
+                DayText.DOFade(1f, FadeInDuration)
+                .OnComplete(() =>
+                       {
+                           if (!OverrideText)
+                           {
+                               WaitOneSeconds();
+                           }
+                       });
+            });
+        isTweeining = true;
+        
+    }
+
+    public void WaitOneSeconds()
+    {
+        if (RaportManager.Instance.Turn == 0)
+        {
+            OfficeManagerScript.Instance.PlayNewDaySound();
+        }
+        // The text is already opaque, so this fade only holds for FadeInDuration before the music
+        // starts.
+        DayText.DOFade(1f, FadeInDuration)
+                .OnComplete(() =>
+                {
+                    OfficeMusic.Instance.StartMusic();
+                    TweenOut();
+                });
+    }
+
+    public void TweenOut()
+    {
+        DayText.DOFade(0f, FadeInDuration)
+        .OnComplete(() =>
+            {
+                Blackout
+                .DOFade(0f, FadeInDuration)
+                .OnComplete(() =>
+                {
+                    // This runs before TweenEnd, so a TweenIn started from the callback is
+                    // ignored.
+                    if (TweenCallback != null)
+                    {
+                        TweenCallback();
+                    }
+                    TweenEnd();
+                });
+            });
+        isTweeining = true;
+    }
+
+
+    public void TweenEnd()
+    {
+        isTweeining = false;
+    }
+}
