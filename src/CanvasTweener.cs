@@ -31,12 +31,14 @@ public class CanvasTweener : MonoBehaviour
 
     }
 
-    public void TweenIn(TweenCallback callback)
+    public void TweenIn(TweenCallback callback = null)
     {
-        // The flag clears only when TweenOut finishes. With OverrideText the chain stops at black,
-        // so TweenIn stays blocked until TweenOut is called.
+        // The flag clears only when TweenOut finishes. A TweenIn during a running chain only takes
+        // the override text, which the chain then shows; with OverrideText the chain stops at black.
         if(isTweeining)
         {
+            if (OverrideText)
+                DayText.text = TextToOverride;
             return;
         }
         TweenCallback = callback;

@@ -344,6 +344,7 @@ public class RaportManager : MonoBehaviour {
     public enum TurnProgress
     {
         RaportRecive,
+        TextShowing,
         RadioListening,
         OutcomeChoosed
     }
