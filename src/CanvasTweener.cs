@@ -87,11 +87,11 @@ public class CanvasTweener : MonoBehaviour
 
     public void TweenOut()
     {
-        DayText.DOFade(0f, FadeInDuration)
+        DayText.DOFade(0f, FadeOutDuration)
         .OnComplete(() =>
             {
                 Blackout
-                .DOFade(0f, FadeInDuration)
+                .DOFade(0f, FadeOutDuration)
                 .OnComplete(() =>
                 {
                     // This runs before TweenEnd, so a TweenIn started from the callback is

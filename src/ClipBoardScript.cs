@@ -10,6 +10,7 @@ public class ClipBoardScript : MonoBehaviour {
     public int TextIndex = 0;
 
     public Renderer TextRenderer;
+    float lastInputValue;
 
     /// <summary>
     /// Word-wraps by measured width. When a word pushes the half-width past 0.16 units, a break
@@ -91,9 +92,10 @@ public class ClipBoardScript : MonoBehaviour {
             return;
         }
         float inputValue = Input.GetAxis("Horizontal");
-        // The axis is read every frame, so holding the stick past 0.25 turns one page per frame,
-        // while a key turns one per press.
-        if (Input.GetKeyDown(KeyCode.D) || inputValue > 0.25f) 
+        float lastValue = lastInputValue;
+        lastInputValue = inputValue;
+        // The stick turns one page as it crosses 0.25, as a key turns one per press.
+        if (Input.GetKeyDown(KeyCode.D) || (inputValue > 0.25f && lastValue <= 0.25f)) 
         {
             // Returning at either end also skips the arrow refresh for that frame.
             if (TextIndex == Text.Count - 1)
@@ -103,7 +105,7 @@ public class ClipBoardScript : MonoBehaviour {
             TextIndex++;
             SetText(Text, TextIndex);
         }
-        if (Input.GetKeyDown(KeyCode.A) || inputValue < -0.25f) 
+        if (Input.GetKeyDown(KeyCode.A) || (inputValue < -0.25f && lastValue >= -0.25f)) 
         {
             if (TextIndex == 0)
             {

@@ -183,8 +183,8 @@ public class OfficeManagerScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// GameStart runs as the canvas tweener callback. Lights are cut instantly at time 0 so the
-    /// scene starts dark until GameStart fades them in.
+    /// GameStart runs as the canvas tweener callback. Lights are cut instantly at time 0, with the
+    /// timer check left unarmed, so the scene starts dark until GameStart fades them in.
     /// </summary>
     private void Start()
     {
@@ -192,6 +192,7 @@ public class OfficeManagerScript : MonoBehaviour {
         m_CanvasTweener.WaitOneSeconds();
         SetMissionObjectives();
         TurnOffTheLights(0.0f);
+        m_TurningTheLightOff = false;
     }
 
     public void GameStart()
@@ -555,6 +556,8 @@ public class OfficeManagerScript : MonoBehaviour {
     /// </summary>
     public void OnDayEnd()
     {
+        if (prompter != null)
+            StopCoroutine(prompter);
         isTutorial = false;
         TutorialText.gameObject.SetActive(false);
         TutorialBackground.gameObject.SetActive(false);

@@ -308,8 +308,8 @@ public class RadioTextConverter : MonoBehaviour
 
             if (actualsize.x > actualWidth)
             {
-                textSplitted.Add(currentLine);
-                currentLine = string.Empty;
+                textSplitted.Add(currentLine.Substring(0, currentLine.Length - words[i].Length - 1));
+                currentLine = words[i] + " ";
 
                 tm.text = lastAddedText.TrimEnd() + Environment.NewLine + words[i] + " ";
 

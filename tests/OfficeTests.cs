@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,7 +17,8 @@ public class OfficeTests
         Assert.Contains("Blackout: image alpha 1.00", screen);
         Assert.Contains("DayText: text \"DAY 0\" alpha 1.00", screen);
         Assert.Contains("Speaker: played new day", screen);
-        host.Do("wait 4");
+        Assert.Contains("CeilingLight: light 0.00", screen);
+        host.Do("wait 4.5");
         screen = host.Look();
         Assert.Contains("Blackout: image alpha 0.00", screen);
         Assert.Contains("Music: played office music; playing", screen);
@@ -68,6 +70,10 @@ public class OfficeTests
         Assert.Equal(firstPage, play.Text("ReportText"));
         play.Do("axis 1 0.02");
         Assert.True(play.Host.Find("ReportArrowLeft").activeSelf);
+        ClipBoardScript report = play.Get<ClipBoardScript>("Report");
+        report.SetText(new List<string> { "one", "two", "three" });
+        play.Do("press A", "axis 1 0.5");
+        Assert.Equal(1, report.TextIndex);
     }
 
     [Fact]
@@ -87,6 +93,9 @@ public class OfficeTests
         string heard = play.Text("Transmission");
         Assert.Equal(6, heard.TrimEnd().Split('\n').Length);
         Assert.EndsWith("Freedom comes at dawn.", heard.TrimEnd());
+        RadioTextConverter.Instance.SetText(RaportManager.Instance.StoriesInTurn[0].StoryText);
+        string[] wrapped = play.Text("Transmission").Split('\n').Select(line => line.Trim()).ToArray();
+        Assert.Equal(wrapped.TakeLast(6), heard.TrimEnd().Split('\n').Select(line => line.Trim()));
         play.Do("hold RightArrow 3");
         Assert.Equal("[NO SINGAL]   SIGNALS 0/1", play.Text("StationText"));
         Assert.Equal(1f, play.Get<AudioSource>("NoiseSound").volume);

@@ -13,7 +13,7 @@ class Play
     /// <summary>Past the opening, with the tutorial's first step open to input.</summary>
     public Play()
     {
-        Do("wait 6");
+        Do("wait 7");
     }
 
     public Play Do(params string[] commands)
