@@ -17,7 +17,7 @@ public class CanvasTweener : MonoBehaviour
     public int Day = -1;
     public bool OverrideText;
     public string TextToOverride;
-    private bool isTweeining;
+    private bool isTweening;
     public TweenCallback TweenCallback;
     // Use this for initialization
     void Start()
@@ -35,7 +35,7 @@ public class CanvasTweener : MonoBehaviour
     {
         // The flag clears only when TweenOut finishes. A TweenIn during a running chain only takes
         // the override text, which the chain then shows; with OverrideText the chain stops at black.
-        if(isTweeining)
+        if(isTweening)
         {
             if (OverrideText)
                 DayText.text = TextToOverride;
@@ -65,7 +65,7 @@ public class CanvasTweener : MonoBehaviour
                            }
                        });
             });
-        isTweeining = true;
+        isTweening = true;
         
     }
 
@@ -103,12 +103,12 @@ public class CanvasTweener : MonoBehaviour
                     TweenEnd();
                 });
             });
-        isTweeining = true;
+        isTweening = true;
     }
 
 
     public void TweenEnd()
     {
-        isTweeining = false;
+        isTweening = false;
     }
 }

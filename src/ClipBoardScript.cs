@@ -21,7 +21,7 @@ public class ClipBoardScript : MonoBehaviour {
         TextMesh textMesh = transform.GetComponentInChildren<TextMesh>();
         string lastEntireText = String.Empty;
         textMesh.text = String.Empty;
-        float lastLength = 0.16f;
+        float maxLength = 0.16f;
         string[] words = text.Split(' ');
         string currentText = String.Empty;
         for (int i = 0; i < words.Length; i++)
@@ -29,7 +29,7 @@ public class ClipBoardScript : MonoBehaviour {
             textMesh.text += words[i] + " ";
             currentText += words[i] + " ";
             float length = TextRenderer.bounds.extents.x;
-            if (length > lastLength)
+            if (length > maxLength)
             {
                 textMesh.text = lastEntireText.TrimEnd() + Environment.NewLine + words[i] + " ";
                 currentText = lastEntireText.TrimEnd() + Environment.NewLine + words[i] + " ";
@@ -52,7 +52,7 @@ public class ClipBoardScript : MonoBehaviour {
         TextMesh textMesh = transform.GetComponentInChildren<TextMesh>();
         string lastEntireText = String.Empty;
         textMesh.text = String.Empty;
-        float lastLength = 0.16f;
+        float maxLength = 0.16f;
         string[] words = selectedString.Split(' ');
         string currentText = String.Empty;
         for (int i = 0; i < words.Length; i++)
@@ -60,7 +60,7 @@ public class ClipBoardScript : MonoBehaviour {
             textMesh.text += words[i] + " ";
             currentText += words[i] + " ";
             float length = TextRenderer.bounds.extents.x;
-            if (length > lastLength)
+            if (length > maxLength)
             {
                 textMesh.text = lastEntireText.TrimEnd() + Environment.NewLine + words[i] + " ";
                 currentText = lastEntireText.TrimEnd() + Environment.NewLine + words[i] + " ";

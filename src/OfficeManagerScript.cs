@@ -540,9 +540,9 @@ public class OfficeManagerScript : MonoBehaviour {
     /// </summary>
     IEnumerator TypeText(string message)
     {
-        foreach (string letter in message.Split(' '))
+        foreach (string word in message.Split(' '))
         {
-            TutorialText.text += letter + " ";
+            TutorialText.text += word + " ";
             PrompterSource.PlayOneShot(Prompter);
             yield return 0;
             yield return new WaitForSeconds(Prompter.length);

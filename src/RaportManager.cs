@@ -25,7 +25,7 @@ public class RaportManager : MonoBehaviour {
     private readonly string PartyEnding = "As one of the best reporters you were hidden by the remnants of The Governmnent and smuggled abroad. You live peacefully and await the next call of your masters.";
     private readonly string DeadEnding = "The rebels found you soon enough. As a supporter of The Governmnent you were swiftly sentenced to death and execurted. Along with your family.";
 
-    private readonly string FiredEndinf = "Your rank fell to low. You've been fired. Your whole family starved to death.";
+    private readonly string FiredEnding = "Your rank fell to low. You've been fired. Your whole family starved to death.";
 
     [HideInInspector]
     public List<Raport> StoriesInTurn = new List<Raport>();
@@ -160,20 +160,20 @@ public class RaportManager : MonoBehaviour {
         List<string> outcome = new List<string>();
         foreach (Raport raport in StoriesInTurn)
         {
-            string[] substring = raport.Transcription.Split(' ');
+            string[] words = raport.Transcription.Split(' ');
             string transcriptPart = string.Empty;
             int count = 0;
-            if (substring.Length > 36)
+            if (words.Length > 36)
             {
                 count = 36;
             }
             else
             {
-                count = substring.Length;
+                count = words.Length;
             }
             for (int i = 0; i < count; i++)
             {
-                transcriptPart += substring[i] + " ";
+                transcriptPart += words[i] + " ";
             }
             transcriptPart += "... ... ...";
             outcome.Add(transcriptPart + "\n\nAction taken: " + (raport.Intervention ? "Intervene" : "Ignore") + "\n\n" + raport.GetOutcome());
@@ -329,7 +329,7 @@ public class RaportManager : MonoBehaviour {
             string text = string.Empty;
             CanvasTweener ct = FindObjectOfType<CanvasTweener>();
             ct.OverrideText = true;
-            text = FiredEndinf;
+            text = FiredEnding;
             ct.TextToOverride = text;
             ct.TweenIn();
         }
