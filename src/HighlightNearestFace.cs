@@ -101,9 +101,9 @@ public class HighlightNearestFace : MonoBehaviour
 
         int dif = face.distinctIndices.Length;
 
-        math.x /= (float)dif;
-        math.y /= (float)dif;
-        math.z /= (float)dif;
+        math.x /= dif;
+        math.y /= dif;
+        math.z /= dif;
 
         return math;
     }

@@ -234,10 +234,9 @@ public class RadioTextConverter : MonoBehaviour
         }
 
 
-        var textMesh = freqTextLong;
         // Text appears only within maxFreqDeviation of a station and is limited to its last 6
         // lines.
-        if (textMesh != null && lowestVal <= maxFreqDeviation)
+        if (freqTextLong != null && lowestVal <= maxFreqDeviation)
         {
             // display text 
             SetText(freqs[countClosest].GetResultText(), 6);

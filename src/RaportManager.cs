@@ -178,12 +178,6 @@ public class RaportManager : MonoBehaviour {
             transcriptPart += "... ... ...";
             outcome.Add(transcriptPart + "\n\nAction taken: " + (raport.Intervention ? "Intervene" : "Ignore") + "\n\n" + raport.GetOutcome());
         }
-        string Outcome1 = string.Empty;
-        foreach (Raport raport in StoriesInTurn)
-        {
-            Outcome1 += raport.GetOutcome() + "\n";
-        }
-
         return outcome;
     }
 
@@ -326,11 +320,9 @@ public class RaportManager : MonoBehaviour {
         // value included.
         if (GetCurrentRaportScore < 0)
         {
-            string text = string.Empty;
             CanvasTweener ct = FindObjectOfType<CanvasTweener>();
             ct.OverrideText = true;
-            text = FiredEnding;
-            ct.TextToOverride = text;
+            ct.TextToOverride = FiredEnding;
             ct.TweenIn();
         }
 

@@ -19,7 +19,7 @@ namespace ProBuilder2.Examples
 			Color[] palette = new Color[unique];
 
 			for(int i = 0; i < unique; i++)
-				palette[i] = HSVtoRGB( (float)i/(float)unique * 360f, 1f, 1f );
+				palette[i] = HSVtoRGB( (float)i/unique * 360f, 1f, 1f );
 
 			Color[] c = pb.colors;
 			
